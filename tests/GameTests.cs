@@ -7,7 +7,7 @@ using Xunit;
 
 public class GameTests
 {
-    // The game keeps its state in static fields: each test starts it anew, as the player does.
+    // The game keeps its state in static fields: each test sets them as at start, then loads the player's scene.
     public GameTests()
     {
         CardManager.auto = false;
