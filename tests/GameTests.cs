@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
@@ -53,6 +54,17 @@ public class GameTests
             Assert.Equal(13, cards.Count(c => c.Owner == (Owner)i));
         Assert.Equal("Player1 : " + string.Concat(cards.Where(c => c.Owner == Owner.player1).Select(c => UIManager.colorDic[c.suit] + c.point + "</color> ")), UIManager.player1.text);
         Assert.Equal("Table : ", UIManager.table.text);
+        // A fair shuffle leaves some card in its place more often than not, so one at least of twenty shuffles does.
+        bool kept = false;
+        for (int n = 0; n < 20; n++)
+        {
+            List<Card> before = cards.ToList();
+            for (IEnumerator shuffle = CardManager.Shuffle(); shuffle.MoveNext();)
+            {
+            }
+            kept |= cards.Where((c, i) => c == before[i]).Any();
+        }
+        Assert.True(kept);
     }
 
     [Fact]

@@ -45,7 +45,7 @@ public static class CardManager
             yield return new WaitForSecondsRealtime(interval);
         for(int i = cardList.Count - 1; i > 0; i--)
         {
-            int j = UnityEngine.Random.Range(0, 1000000) % i;
+            int j = UnityEngine.Random.Range(0, 1000000) % (i + 1);
             Card temp = cardList[i];
             cardList[i] = cardList[j];
             cardList[j] = temp;
