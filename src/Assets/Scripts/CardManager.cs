@@ -111,19 +111,19 @@ public static class CardManager
     }
     public static IEnumerator Push2More(Owner playerId, List<Card> target)
     {
-        bool flag = false;
+        bool firstLaid = false;
         foreach (Card c in cardList)
         {
             if (c.Owner == playerId)
             {
-                if (flag)
+                if (firstLaid)
                 {
                     target.Add(c);
                     break;
                 }
                 else
                 {
-                    flag = true;
+                    firstLaid = true;
                     yield return SetOwner(c, Owner.table);
                 }
             }
